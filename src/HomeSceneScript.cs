@@ -83,6 +83,7 @@ public class HomeSceneScript : MonoBehaviour {
 
         getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
 
+        StartCoroutine(ShowHomeSceneLoadingPageOnStart());
         StartCoroutine(ShowRateThisAppPage());
 
 
