@@ -43,7 +43,7 @@ public static class Host
             { "PlayfabId", "LOCALPLAYER1" }, { "DisplayName", "Player" },
             { "CO", "100" }, { "ST", "10" }, { "CP", "0" }, { "RP", "0" },
             { "version", "1.0" }, { "latestVersion", "1.0" }, { "showRatingsPage", "5" },
-            { "OriginalJsonSite", "http://localhost:8000/json" }, { "package", "com.example.diceroll" }
+            { "OriginalJsonSite", "http://127.0.0.1:8000/json" }, { "package", "com.example.diceroll" }
         };
         foreach (var arg in args) {
             var pair = arg.Split('=', 2);
