@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         // Builds the named scene's objects; registered by the host.
         public static Action<string> BuildScene;
-        public static float Time;
+        static float time;
         static int frame;
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
@@ -28,13 +28,13 @@ namespace UnityEngine
             Behaviours.Clear();
             Routines.Clear();
             PlayerPrefs.DeleteAll();
-            Time = 0;
+            time = 0;
             frame = 0;
         }
 
         // One frame, seconds after the last: Start or Update of each script, then the coroutines and invokes that fell due.
         public static void Frame(float seconds) {
-            Time += seconds;
+            time += seconds;
             frame++;
             foreach (var behaviour in Behaviours.ToArray()) {
                 if (!Behaviours.Contains(behaviour)) continue;
@@ -47,7 +47,7 @@ namespace UnityEngine
                 }
             }
             foreach (var routine in Routines.ToArray())
-                if (routine.frame < frame && Time >= routine.at && Routines.Contains(routine)) Step(routine);
+                if (routine.frame < frame && time >= routine.at && Routines.Contains(routine)) Step(routine);
         }
 
         internal static void Run(MonoBehaviour owner, IEnumerator steps) {
@@ -64,7 +64,7 @@ namespace UnityEngine
                     return;
                 }
                 routine.frame = frame;
-                routine.at = routine.steps.Current is WaitForSeconds wait ? Time + wait.seconds : Time;
+                routine.at = routine.steps.Current is WaitForSeconds wait ? time + wait.seconds : time;
             }
             catch (Exception e) {
                 Routines.Remove(routine);
