@@ -9,12 +9,12 @@ public class InternetConnectionCheck : MonoBehaviour {
 	{
 		while (true) {
 			WWW www = new WWW("http://google.com");
-			yield return new WaitForSeconds(2.5f);
+			yield return www;
 			print (www.bytesDownloaded);
 
 
 
-			if(www.bytesDownloaded> 12000) 
+			if(string.IsNullOrEmpty(www.error)) 
 			{
 				print ("Connected");
 
@@ -26,6 +26,7 @@ public class InternetConnectionCheck : MonoBehaviour {
 
 				UnityEngine.SceneManagement.SceneManager.LoadScene ("NoConnectionScene");
 			}
+			www.Dispose();
 			yield return new WaitForSeconds(15f);
 		}
 

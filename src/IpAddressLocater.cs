@@ -28,16 +28,16 @@ public class IpAddressLocater : MonoBehaviour
         if (string.IsNullOrEmpty(readingsite.error))
         {
             JsonDataString = readingsite.text;
+
+
+
+
+            SimpleJSON.JSONNode readMyData = SimpleJSON.JSON.Parse(JsonDataString);
+
+            userCountry = (string)readMyData["country"];
+
+            userCountryCode = (string)readMyData["countryCode"];
         }
-
-
-
-
-        SimpleJSON.JSONNode readMyData = SimpleJSON.JSON.Parse(JsonDataString);
-
-        userCountry = (string)readMyData["country"];
-
-        userCountryCode = (string)readMyData["countryCode"];
 
 
     }

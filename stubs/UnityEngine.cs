@@ -193,6 +193,10 @@ namespace UnityEngine
                 error = (e.InnerException ?? e).Message;
             }
         }
+
+        // Nothing is held once the download is over.
+        public void Dispose() {
+        }
     }
 
     // Saved strings, kept in memory.

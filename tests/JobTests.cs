@@ -183,11 +183,12 @@ public class JobTests
 
     [Fact]
     public void ConnectionCheckStaysWhenConnectedAndLeavesWhenNot() {
+        Body = "small";
         Home();
         Engine.Frame(2.5f);
         Assert.Contains("Connected", Out);
         Assert.NotNull(FindObjectOfType<HomeSceneScript>());
-        Body = "small";
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1/");
         Engine.Frame(15);
         Engine.Frame(2.5f);
         Assert.Contains("No connection", Out);
@@ -195,7 +196,7 @@ public class JobTests
     }
 
     [Fact]
-    public void CountryLookupReadsTheSiteAndPrintsAFailure() {
+    public void CountryLookupReadsTheSiteAndGoesOnAfterAFailure() {
         Body = "{\"country\":\"Norway\",\"countryCode\":\"NO\"}";
         Home("OriginalJsonSite=" + Url);
         Engine.Frame(0);
@@ -203,7 +204,8 @@ public class JobTests
         Assert.Equal(("Norway", "NO"), (locater.userCountry, locater.userCountryCode));
         Home("OriginalJsonSite=http://127.0.0.1:1/");
         Engine.Frame(0);
-        Assert.Contains("Error:", Out);
+        Assert.DoesNotContain("Error:", Out);
+        Assert.Null(FindObjectOfType<IpAddressLocater>().userCountry);
         Engine.Frame(0.5f);
         Assert.Contains("Home_Scene_Loading_Page hidden", Out);
     }
