@@ -251,19 +251,14 @@ public class HomeSceneScript : MonoBehaviour {
     void IncrementFiftyCoinVirtualCurrency() {
 
 
-        int addAmount = 50;
-
-
         var request = new AddUserVirtualCurrencyRequest
         {
             VirtualCurrency = "CO",
-            Amount = addAmount
+            Amount = 50
         };
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess2, OnAddUserVirtualCurrencyFailure2);
 
 
-
-        addAmount = 0;
 
     }
     void OnAddUserVirtualCurrencySuccess2(ModifyUserVirtualCurrencyResult result) {
@@ -281,19 +276,14 @@ public class HomeSceneScript : MonoBehaviour {
     void IncrementHundredClickyPointsVirtualCurrency() {
 
 
-        int addAmount = 100;
-
-
         var request = new AddUserVirtualCurrencyRequest
         {
             VirtualCurrency = "RP",
-            Amount = addAmount
+            Amount = 100
         };
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess3, OnAddUserVirtualCurrencyFailure3);
 
 
-
-        addAmount = 0;
 
     }
     void OnAddUserVirtualCurrencySuccess3(ModifyUserVirtualCurrencyResult result) {
@@ -313,19 +303,14 @@ public class HomeSceneScript : MonoBehaviour {
     {
 
 
-        int subtractAmount = 4;
-
-
         var request = new SubtractUserVirtualCurrencyRequest
         {
             VirtualCurrency = "RP",
-            Amount = subtractAmount
+            Amount = 4
         };
         PlayFabClientAPI.SubtractUserVirtualCurrency(request, OnSubtractUserVirtualCurrencySuccess, OnSubtractUserVirtualCurrencyFailure);
 
 
-
-        subtractAmount = 0;
 
     }
     void OnSubtractUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
@@ -350,26 +335,18 @@ public class HomeSceneScript : MonoBehaviour {
 
         yield return new WaitForSeconds(0.5f);
 
-        int addAmount = 1;
-
-
         var request = new AddUserVirtualCurrencyRequest
         {
             VirtualCurrency = "RP",
-            Amount = addAmount
+            Amount = 1
         };
         PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess, OnAddUserVirtualCurrencyFailure);
-
-
-
-        yield break;
     }
 
     void OnAddUserVirtualCurrencySuccess(ModifyUserVirtualCurrencyResult result)
     {
 
-        var newBalance = result.Balance;
-        if (newBalance == showRatingsPage)
+        if (result.Balance == showRatingsPage)
         {
             Rate_This_App_Page.SetActive(true);
         }
@@ -523,23 +500,6 @@ public class HomeSceneScript : MonoBehaviour {
 
         // Display User Clicky Points On Text
         clickyPointsTextValue.text = string.Empty + GetVirtualCurrencyClickyPoints;
-
-
-
-        fetchedUserName = string.Empty;
-        
-        GetVirtualCurrencyCo = 0;
-
-        GetVirtualCurrencyStamina = 0;
-
-        GetVirtualCurrencyClickyPoints = 0;
-
-
-
-
-        
-
-        return;
     }
     void OnGetPlayerCombinedInfoRequestFailure(PlayFabError error)
     {
@@ -547,8 +507,6 @@ public class HomeSceneScript : MonoBehaviour {
         
 
         print(error.Error);
-
-        return;
     }
 
 
