@@ -204,7 +204,7 @@ public class HomeSceneScript : MonoBehaviour {
 
     public void RateButton()
     {
-        IncrementHundredClickyPointsVirtualCurrency();
+        IncrementHundredRatingsPointsVirtualCurrency();
 
 
 
@@ -256,24 +256,24 @@ public class HomeSceneScript : MonoBehaviour {
             VirtualCurrency = "CO",
             Amount = 50
         };
-        PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess2, OnAddUserVirtualCurrencyFailure2);
+        PlayFabClientAPI.AddUserVirtualCurrency(request, OnIncrementFiftyCoinSuccess, OnIncrementFiftyCoinFailure);
 
 
 
     }
-    void OnAddUserVirtualCurrencySuccess2(ModifyUserVirtualCurrencyResult result) {
+    void OnIncrementFiftyCoinSuccess(ModifyUserVirtualCurrencyResult result) {
 
 
 
     }
-    void OnAddUserVirtualCurrencyFailure2(PlayFabError error)
+    void OnIncrementFiftyCoinFailure(PlayFabError error)
     {
 
         print(error.Error);
     }
 
     // PLAYFAB INCREMENT 100 RATEPOINTS VIRTUAL CURRENCY
-    void IncrementHundredClickyPointsVirtualCurrency() {
+    void IncrementHundredRatingsPointsVirtualCurrency() {
 
 
         var request = new AddUserVirtualCurrencyRequest
@@ -281,17 +281,17 @@ public class HomeSceneScript : MonoBehaviour {
             VirtualCurrency = "RP",
             Amount = 100
         };
-        PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrencySuccess3, OnAddUserVirtualCurrencyFailure3);
+        PlayFabClientAPI.AddUserVirtualCurrency(request, OnIncrementHundredRatingsPointsSuccess, OnIncrementHundredRatingsPointsFailure);
 
 
 
     }
-    void OnAddUserVirtualCurrencySuccess3(ModifyUserVirtualCurrencyResult result) {
+    void OnIncrementHundredRatingsPointsSuccess(ModifyUserVirtualCurrencyResult result) {
 
 
 
     }
-    void OnAddUserVirtualCurrencyFailure3(PlayFabError error) {
+    void OnIncrementHundredRatingsPointsFailure(PlayFabError error) {
 
         print(error.Error);
     }
