@@ -50,7 +50,7 @@ public class HomeSceneScript : MonoBehaviour {
 
 
 
-    private string getPlayfabId;
+    private string playfabId;
 
     // For Getting an IP Address
     private string JsonDataString;
@@ -81,7 +81,7 @@ public class HomeSceneScript : MonoBehaviour {
 
         
 
-        getPlayfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
+        playfabId = PlayerPrefs.GetString("SavePlayfabId", string.Empty);
 
         StartCoroutine(ShowHomeSceneLoadingPageOnStart());
         StartCoroutine(ShowRateThisAppPage());
@@ -444,7 +444,7 @@ public class HomeSceneScript : MonoBehaviour {
 
         var request = new GetPlayerCombinedInfoRequest
         {
-            PlayFabId = getPlayfabId,
+            PlayFabId = playfabId,
 
             InfoRequestParameters = new GetPlayerCombinedInfoRequestParams
             {
@@ -479,13 +479,13 @@ public class HomeSceneScript : MonoBehaviour {
        
 
         // Fetch User Coins
-        int GetVirtualCurrencyCo = result.InfoResultPayload.UserVirtualCurrency["CO"];
+        int fetchedCoins = result.InfoResultPayload.UserVirtualCurrency["CO"];
         
         // Fetch User Stamina
-        int GetVirtualCurrencyStamina = result.InfoResultPayload.UserVirtualCurrency["ST"];
+        int fetchedStamina = result.InfoResultPayload.UserVirtualCurrency["ST"];
 
         // Fetch User Clicky Points
-        int GetVirtualCurrencyClickyPoints = result.InfoResultPayload.UserVirtualCurrency["CP"];
+        int fetchedClickyPoints = result.InfoResultPayload.UserVirtualCurrency["CP"];
 
 
 
@@ -493,13 +493,13 @@ public class HomeSceneScript : MonoBehaviour {
         nameTextValue.text = string.Empty + fetchedUserName;
         
         //Display User Coins On Text
-        coinsTextValue.text = string.Empty + GetVirtualCurrencyCo;
+        coinsTextValue.text = string.Empty + fetchedCoins;
 
         // Display User Stamina On Text
-        staminasTextValue.text = string.Empty + GetVirtualCurrencyStamina;
+        staminasTextValue.text = string.Empty + fetchedStamina;
 
         // Display User Clicky Points On Text
-        clickyPointsTextValue.text = string.Empty + GetVirtualCurrencyClickyPoints;
+        clickyPointsTextValue.text = string.Empty + fetchedClickyPoints;
     }
     void OnGetPlayerCombinedInfoRequestFailure(PlayFabError error)
     {
