@@ -34,9 +34,9 @@ public class IpAddressLocater : MonoBehaviour
 
             SimpleJSON.JSONNode readMyData = SimpleJSON.JSON.Parse(JsonDataString);
 
-            userCountry = (string)readMyData["country"];
+            userCountry = readMyData["country"];
 
-            userCountryCode = (string)readMyData["countryCode"];
+            userCountryCode = readMyData["countryCode"];
         }
 
 
