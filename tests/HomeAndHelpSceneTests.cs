@@ -14,8 +14,8 @@ using static UnityEngine.MonoBehaviour;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/JOBS.md, through the host's start, its scenes and engine frames.
-public class JobTests
+// The Home and Help scenes, through the host's start, its scenes and engine frames.
+public class HomeAndHelpSceneTests
 {
     // A server on this machine, the proxy too: answers every request with Body.
     static string Body;
@@ -23,9 +23,9 @@ public class JobTests
     readonly StringWriter output = new StringWriter();
     string Out => output.ToString();
 
-    public JobTests() {
+    public HomeAndHelpSceneTests() {
         Console.SetOut(output);
-        Body = new string('x', 13000);
+        Body = "ok";
         HttpClient.DefaultProxy = new WebProxy(Url, true);
     }
 
@@ -183,7 +183,6 @@ public class JobTests
 
     [Fact]
     public void ConnectionCheckStaysWhenConnectedAndLeavesWhenNot() {
-        Body = "small";
         Home();
         Engine.Frame(2.5f);
         Assert.Contains("Connected", Out);
