@@ -5,8 +5,8 @@ namespace SimpleJSON
 {
     public static class JSON
     {
-        public static JSONNode Parse(string aJSON) {
-            return new JSONNode(JsonDocument.Parse(aJSON).RootElement);
+        public static JSONNode Parse(string json) {
+            return new JSONNode(JsonDocument.Parse(json).RootElement);
         }
     }
 
@@ -19,8 +19,8 @@ namespace SimpleJSON
         }
 
         // A missing key gives null.
-        public JSONNode this[string aKey] {
-            get { return element.ValueKind == JsonValueKind.Object && element.TryGetProperty(aKey, out var value) ? new JSONNode(value) : null; }
+        public JSONNode this[string key] {
+            get { return element.ValueKind == JsonValueKind.Object && element.TryGetProperty(key, out var value) ? new JSONNode(value) : null; }
         }
 
         public static implicit operator string(JSONNode node) {
